@@ -26,6 +26,7 @@ public class NotificationForm : Form
             if (stream != null)
             {
                 using var player = new SoundPlayer(stream);
+                player.Load();
                 player.Play();
                 return;
             }
