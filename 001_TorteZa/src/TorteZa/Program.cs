@@ -36,7 +36,7 @@ namespace TorteZa
                 // Pura zip
                 ZipFile.ExtractToDirectory(zipPath, tempFolder);
 
-                // Kopioi kõik tiedostot targetFolder
+                // Kopioi kaikki tiedostot targetFolder
                 CopyAllFiles(tempFolder, targetFolder);
 
                 // Poista temp
